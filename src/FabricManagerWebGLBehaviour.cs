@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Fabric;
+using Fabric.Internal;
+using Slate;
+using UnityEngine.Events;
+
+/// <summary>
+/// Destroys the Fabric Manager on load if not on WebGL.
+/// </summary>
+public class FabricManagerWebGLBehaviour : MonoBehaviour
+{
+    /// <summary>
+    /// Destroys its own GameObject on the first frame, so the Fabric Manager never survives past
+    /// Start in this build.
+    /// </summary>
+    private MusicComponent[] musicComponents;
+    private RandomComponent[] randomComponents;
+
+    // Use this for initialization
+    void Start()
+    {
+        Debug.Log("Fabric Manager: not WebGL, destroying self");
+        Destroy(gameObject);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class PersistentObjectBehaviour : MonoBehaviour
+{
+    void Awake()
+    {
+        // The count includes this object, so more than one means an earlier copy already exists.
+        if (FindObjectsOfType(GetType()).Length > 1)
+        {
+            // The newcomer is removed and the earlier copy kept.
+            Destroy(gameObject);
+        }
+        else
+        {
+            DontDestroyOnLoad(gameObject);
+        }
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}
