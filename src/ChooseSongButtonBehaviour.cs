@@ -45,7 +45,7 @@ public class ChooseSongButtonBehaviour : MonoBehaviour {
         { 
             buttonComponent.interactable = true;
 
-            int languageInt = GameManagerBehaviour.GetIntForKey("language", 1);
+            int languageInt = GameManagerBehaviour.GetIntForKey("language", 0);
             GameManagerBehaviour.Language language = (GameManagerBehaviour.Language)languageInt;
             // Re-applied each frame so that text cleared while locked comes back once unlocked.
             textLocalization.OnLanguageChanged(this, language);

@@ -559,7 +559,7 @@ public class GameManagerBehaviour : MonoBehaviour
 
     #region Preferences
 
-    public static int GetIntForKey(string key, int defaultValue)
+    public static int GetIntForKey(string key, int defaultValue = 0)
     {
         int result = defaultValue;
 

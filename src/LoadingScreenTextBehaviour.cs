@@ -23,6 +23,7 @@ public class LoadingScreenTextBehaviour : MonoBehaviour
             "(loading.. )",
             "(loading...)"
         };
+        StartCoroutine(AnimateText());
     }
 
     void Update()
@@ -30,8 +31,7 @@ public class LoadingScreenTextBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Nothing in this class starts this coroutine; it must be started from elsewhere and runs
-    /// until shouldKeepAnimating is false.
+    /// Started in Start; runs until shouldKeepAnimating is false.
     /// </summary>
     IEnumerator AnimateText()
     {

@@ -11,6 +11,12 @@ public class LogoBehaviour : MonoBehaviour
         // Invoke runs on scaled time, so a timeScale left at zero would stop the three-second
         // switch.
         Time.timeScale = 1;
+        // The Jump build goes on once its plugin is initialized (see JumpPlugin_Initialized).
+        if (jumpPlugin != null)
+        {
+            jumpPlugin.Initialized += JumpPlugin_Initialized;
+            return;
+        }
         GameObject.Find("Cutscene").GetComponent<Cutscene>().Play();
         Invoke("ToStartMenuScene", 3f); //Logo Scene이 3초동안만 출력하고 사라진다. 
 	}

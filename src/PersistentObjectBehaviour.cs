@@ -4,8 +4,9 @@ public class PersistentObjectBehaviour : MonoBehaviour
 {
     void Awake()
     {
-        // The count includes this object, so more than one means an earlier copy already exists.
-        if (FindObjectsOfType(GetType()).Length > 1)
+        // Copies share this object's name. The count includes this object, so more than one means
+        // an earlier copy already exists.
+        if (System.Array.FindAll(FindObjectsOfType(GetType()), o => o.name == name).Length > 1)
         {
             // The newcomer is removed and the earlier copy kept.
             Destroy(gameObject);

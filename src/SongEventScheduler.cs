@@ -601,10 +601,8 @@ public class SongEventScheduler : MonoBehaviour
       villagerWen.SetHasInteracted(true);
       villagerZhi.SetHasInteracted(true);
       Vector3 villagerWenPos = villagerWen.transform.position, villagerZhiPos = villagerZhi.transform.position;
-      // The lerp factor is half the distance between them, not a fraction in 0..1, so Lerp clamps
-      // it to 1 whenever they are 2 or more units apart. For example, 6 units apart gives 3, which
-      // clamps to 1, so Yi faces Zhi.
-      Vector3 villagerVec = Vector3.Lerp(villagerWenPos, villagerZhiPos, 0.5f * (villagerWenPos - villagerZhiPos).magnitude);
+      // Yi faces the point halfway between the two singers.
+      Vector3 villagerVec = Vector3.Lerp(villagerWenPos, villagerZhiPos, 0.5f);
       yi.transform.LookAt(villagerVec);
       GameObject.Find("Village Verse 2 Barrier").transform.localScale = new Vector3(0f, 0f, 0f);
       DisableYiControls();
