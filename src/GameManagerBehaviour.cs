@@ -290,7 +290,11 @@ public class GameManagerBehaviour : MonoBehaviour
         {
             Cursor.lockState = CursorLockMode.None;
             Cursor.visible = true;
-            Time.timeScale = 0.0f;
+            // Time stops for the pause menu and the title card, and runs on through the end credits.
+            if (pauseMenuIsEnabled || !this.songEventScheduler.isPlayingEndCredits)
+            {
+                Time.timeScale = 0.0f;
+            }
 
             if (pauseMenuIsEnabled)
             {
@@ -323,7 +327,7 @@ public class GameManagerBehaviour : MonoBehaviour
                 }
 
                 // winCreditsOccurred makes this block run once; time is restored so the credits
-                // Animator can scroll while the prelude branch keeps time frozen on other frames.
+                // Animator can scroll and the return to the main menu comes.
                 if (this.songEventScheduler.isPlayingEndCredits && !this.winCreditsOccurred)
                 {
                     this.winCreditsOccurred = true;

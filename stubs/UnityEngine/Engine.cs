@@ -36,6 +36,12 @@ namespace UnityEngine
             throw new ArgumentException("Scene '" + name + "' is not in the build");
         }
 
+        /// <summary>Finds an object by name, active ones first, then inactive ones in the scene.</summary>
+        public static GameObject FindAny(string name)
+        {
+            return GameObject.Find(name) ?? objects.Find(go => go.name == name && !go.destroyed);
+        }
+
         internal static string SceneName(int index) { return scenes[index].name; }
         internal static void RequestLoad(int index) { sceneToLoad = index; }
 

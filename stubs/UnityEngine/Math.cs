@@ -86,7 +86,7 @@ namespace UnityEngine
         static float Deg(double radians)
         {
             float d = (float)Math.Round(radians * 180.0 / Math.PI, 4) % 360f;
-            return d < 0 ? d + 360f : d;
+            return d < 0 ? d + 360f : d + 0f;
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
