@@ -221,37 +221,7 @@ public static class Scenes
         directorCamera.Add<Bloom>();
         directorCamera.SetActive(false);
 
-        // Managers and music
-        GameManagerBehaviour gameManager = O("Game Manager").Add<GameManagerBehaviour>();
-        PauseMenuManagerBehaviour pauseMenu = O("Pause Menu Manager").Add<PauseMenuManagerBehaviour>();
-        pauseMenu.gameManager = gameManager;
-        gameManager.pauseMenuManager = pauseMenu;
-        GameObject pauseCanvas = O("Pause Menu Canvas", pauseMenu.gameObject);
-        pauseCanvas.Add<Canvas>();
-        PauseMenuPanelItemBehaviour pauseContinue = Btn("Continue Button", pauseCanvas, "Continue", null, false).gameObject.Add<PauseMenuPanelItemBehaviour>();
-        pauseContinue.GetComponent<Button>().onClick.AddListener(pauseContinue.Continue);
-        PauseMenuPanelItemBehaviour pauseExit = Btn("Exit Button", pauseCanvas, "Exit", null, false).gameObject.Add<PauseMenuPanelItemBehaviour>();
-        pauseExit.GetComponent<Button>().onClick.AddListener(pauseExit.ToMainMenu);
-        foreach (string panel in new[] { "Start Menu Panel", "Settings Panel", "Credits Panel", "Songs Panel", "Journal Panel", "Loading Screen Panel", "Help Panel" }) O(panel, pauseCanvas);
-        GameObject dropdown = O("Language Dropdown", pauseCanvas);
-        dropdown.Add<Dropdown>();
-        dropdown.Add<LanguageDropdownBehaviour>();
-
-        SongEventScheduler scheduler = O("Song Event Scheduler").Add<SongEventScheduler>();
-        scheduler.yi = yi;
-        scheduler.blackSkyboxMaterial = new Material { name = "Black Skybox" };
-        GameObject music = O("Music Emitter");
-        Emitter(music, "event:/Music/Main");
-        music.Add<MusicEmitterBehaviour>();
-        O("Localization Manager").Add<LocalizationManager>();
-        O("Steam Integration Object").Add<SteamIntegration>().doSteamIntegration = true;
-        O("Fabric Manager").Add<FabricManagerWebGLBehaviour>();
-        for (int i = 1; i <= 7; i++) O("MusicComponent_Song" + i).Add<MusicComponent>();
-        O("virgils_chant chorus 2 outro").Add<AudioComponent>();
-        O("orange_grey_skies_church_reprise").Add<AudioComponent>();
-
         GameObject explosion = Engine.Prefab(() => { GameObject e = O("Explosion"); e.Add<ParticleSystem>(); return e; });
-        hero.songEventScheduler = scheduler;
         hero.cameraRig = rig;
         hero.arrowPrefabSong1 = Arrow("Arrow Projectile Song 1", explosion);
         hero.arrowPrefabSong3 = Arrow("Arrow Projectile Song 3", explosion);
@@ -392,5 +362,36 @@ public static class Scenes
         });
         O("Menu Scene Loader").Add<MenuSceneLoader>().menuUI = menu;
         O("Mouse Target").Add<PlaceTargetWithMouse>().setTargetOn = rig;
+
+        // Managers and music, made last so that the objects they drive have started before them
+        GameManagerBehaviour gameManager = O("Game Manager").Add<GameManagerBehaviour>();
+        PauseMenuManagerBehaviour pauseMenu = O("Pause Menu Manager").Add<PauseMenuManagerBehaviour>();
+        pauseMenu.gameManager = gameManager;
+        gameManager.pauseMenuManager = pauseMenu;
+        GameObject pauseCanvas = O("Pause Menu Canvas", pauseMenu.gameObject);
+        pauseCanvas.Add<Canvas>();
+        PauseMenuPanelItemBehaviour pauseContinue = Btn("Continue Button", pauseCanvas, "Continue", null, false).gameObject.Add<PauseMenuPanelItemBehaviour>();
+        pauseContinue.GetComponent<Button>().onClick.AddListener(pauseContinue.Continue);
+        PauseMenuPanelItemBehaviour pauseExit = Btn("Exit Button", pauseCanvas, "Exit", null, false).gameObject.Add<PauseMenuPanelItemBehaviour>();
+        pauseExit.GetComponent<Button>().onClick.AddListener(pauseExit.ToMainMenu);
+        foreach (string panel in new[] { "Start Menu Panel", "Settings Panel", "Credits Panel", "Songs Panel", "Journal Panel", "Loading Screen Panel", "Help Panel" }) O(panel, pauseCanvas);
+        GameObject dropdown = O("Language Dropdown", pauseCanvas);
+        dropdown.Add<Dropdown>();
+        dropdown.Add<LanguageDropdownBehaviour>();
+
+        SongEventScheduler scheduler = O("Song Event Scheduler").Add<SongEventScheduler>();
+        scheduler.yi = yi;
+        scheduler.blackSkyboxMaterial = new Material { name = "Black Skybox" };
+        GameObject music = O("Music Emitter");
+        Emitter(music, "event:/Music/Main");
+        music.Add<MusicEmitterBehaviour>();
+        O("Localization Manager").Add<LocalizationManager>();
+        O("Steam Integration Object").Add<SteamIntegration>().doSteamIntegration = true;
+        O("Fabric Manager").Add<FabricManagerWebGLBehaviour>();
+        for (int i = 1; i <= 7; i++) O("MusicComponent_Song" + i).Add<MusicComponent>();
+        O("virgils_chant chorus 2 outro").Add<AudioComponent>();
+        O("orange_grey_skies_church_reprise").Add<AudioComponent>();
+
+        hero.songEventScheduler = scheduler;
     }
 }

@@ -11,20 +11,32 @@ public class TitleCardTextBehaviour : MonoBehaviour
     private const int titleIdBase = 300;
     private const int lineIdBase = 310;
 
+    private int shownSongIdx;
+
     // Use this for initialization
     void Start()
     {
-        LocalizationManager localizationManager = GameObject.Find("Localization Manager").GetComponent<LocalizationManager>();
-        GameManagerBehaviour.Language language = GameManagerBehaviour.GetLanguage();
-        int curSongIdx = GameManagerBehaviour.GetIntForKey("curSongIdx", 1);
-
-        GameObject.Find("Title Card Title").GetComponent<Text>().text = localizationManager.GetText(language, titleIdBase + curSongIdx);
-        GameObject.Find("Title Card Text").GetComponent<Text>().text = localizationManager.GetText(language, lineIdBase + curSongIdx);
+        ShowSong();
     }
 
     // Update is called once per frame
     void Update()
     {
+        // The songs follow each other in the same scene, so the card follows the song index.
+        if (GameManagerBehaviour.GetIntForKey("curSongIdx", 1) != shownSongIdx)
+        {
+            ShowSong();
+        }
+    }
+
+    private void ShowSong()
+    {
+        LocalizationManager localizationManager = GameObject.Find("Localization Manager").GetComponent<LocalizationManager>();
+        GameManagerBehaviour.Language language = GameManagerBehaviour.GetLanguage();
+        shownSongIdx = GameManagerBehaviour.GetIntForKey("curSongIdx", 1);
+
+        GameObject.Find("Title Card Title").GetComponent<Text>().text = localizationManager.GetText(language, titleIdBase + shownSongIdx);
+        GameObject.Find("Title Card Text").GetComponent<Text>().text = localizationManager.GetText(language, lineIdBase + shownSongIdx);
     }
 
     public static void UpdateJournalText()

@@ -232,9 +232,18 @@ namespace UnityEngine
                 else { timers.Remove(t); Send(t.owner, t.method); }
             }
 
+            DestroyDoomed();
+            if (sceneToLoad >= 0)
+            {
+                LoadNow(sceneToLoad);
+                DestroyDoomed();
+            }
+        }
+
+        static void DestroyDoomed()
+        {
             foreach (Object o in doomed.ToArray()) DestroyNow(o);
             doomed.Clear();
-            if (sceneToLoad >= 0) LoadNow(sceneToLoad);
         }
 
         /// <summary>Brings two colliders into contact, as the physics engine would.</summary>
