@@ -67,6 +67,12 @@ public abstract class GameTest : IDisposable
 
     protected static string Text(string name) { return Get<UnityEngine.UI.Text>(name).text; }
 
+    /// <summary>Leaves the title card, as its Continue button does, so that the song's lines play.</summary>
+    protected static void PastThePrelude()
+    {
+        Run("music 2999880", "wait 0.02", "click \"Title Card Continue Button\"");
+    }
+
     /// <summary>Shoots an arrow in song 1 or 3 and lets it start.</summary>
     protected static string ShootArrow()
     {

@@ -30,6 +30,15 @@ namespace UnityEngine
         public bool enabled = true, isTrigger;
         public PhysicMaterial material;
 
+        /// <summary>The outward normal at a point on this collider's surface.</summary>
+        internal virtual Vector3 Normal(Vector3 point)
+        {
+            Vector3 d = point - transform.position, h = transform.lossyScale * 0.5f;
+            float x = Math.Abs(d.x / h.x), y = Math.Abs(d.y / h.y), z = Math.Abs(d.z / h.z);
+            if (x >= y && x >= z) return new Vector3(Math.Sign(d.x), 0f, 0f);
+            return y >= z ? new Vector3(0f, Math.Sign(d.y), 0f) : new Vector3(0f, 0f, Math.Sign(d.z));
+        }
+
         /// <summary>The distance along the ray where it enters this collider, or -1.</summary>
         internal virtual float Enter(Ray ray)
         {
@@ -52,6 +61,8 @@ namespace UnityEngine
     public class SphereCollider : Collider
     {
         public float radius = 0.5f;
+
+        internal override Vector3 Normal(Vector3 point) { return (point - transform.position).normalized; }
 
         internal override float Enter(Ray ray)
         {
@@ -103,7 +114,7 @@ namespace UnityEngine
                     hitInfo.distance = t;
                     hitInfo.collider = c;
                     hitInfo.point = ray.origin + ray.direction * t;
-                    hitInfo.normal = (hitInfo.point - c.transform.position).normalized;
+                    hitInfo.normal = c.Normal(hitInfo.point);
                 }
             }
             return hitInfo.collider != null;
