@@ -39,8 +39,7 @@ public static class Commands
                     break;
             }
         }
-        catch (ArgumentException e) { Console.WriteLine(e.Message); }
-        catch (FormatException) { Console.WriteLine("bad number in: " + line.Trim()); }
+        catch (Exception e) { Console.WriteLine("cannot do \"" + line.Trim() + "\": " + e.Message); }
     }
 
     static List<string> Split(string line)

@@ -291,10 +291,7 @@ public class GameManagerBehaviour : MonoBehaviour
             Cursor.lockState = CursorLockMode.None;
             Cursor.visible = true;
             // Time stops for the pause menu and the title card, and runs on through the end credits.
-            if (pauseMenuIsEnabled || !this.songEventScheduler.isPlayingEndCredits)
-            {
-                Time.timeScale = 0.0f;
-            }
+            Time.timeScale = (pauseMenuIsEnabled || !this.songEventScheduler.isPlayingEndCredits) ? 0.0f : 1.0f;
 
             if (pauseMenuIsEnabled)
             {

@@ -126,8 +126,9 @@ public class SystemTests : GameTest
         Run("call \"Stone Spawner\" EntityManagerBehaviour RespawnEntities");
         Transform stones = Find("Spawned Stones").transform;
         Assert.Equal(6, stones.childCount);
-        foreach (Transform stone in stones)
+        foreach (Transform stone in stones.GetComponentsInChildren<Transform>())
         {
+            if (stone == stones) continue;
             Assert.InRange(stone.position.x, -5f, 5f);
             Assert.InRange(stone.position.z, 55f, 65f);
             Assert.Equal(1f, stone.position.y, 3);

@@ -191,7 +191,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : class { return gameObject.GetComponentsInChildren<T>(); }
         public T GetComponentInParent<T>() where T : class { return gameObject.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -219,7 +218,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) { Engine.AddTimer(this, 0f, null, routine); return new Coroutine(); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -254,8 +253,6 @@ namespace UnityEngine
         }
 
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Vector3 position
         {
@@ -286,7 +283,6 @@ namespace UnityEngine
             if (dir.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(dir);
         }
 
-        public void LookAt(Transform target) { LookAt(target.position); }
         public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
     }
 

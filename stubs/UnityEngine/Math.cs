@@ -103,8 +103,6 @@ namespace UnityEngine
             Quaternion r = q * new Quaternion(v.x, v.y, v.z, 0) * Inverse(q);
             return new Vector3(r.x, r.y, r.z);
         }
-
-        public override string ToString() { return eulerAngles.ToString(); }
     }
 
     public struct Color
@@ -130,6 +128,5 @@ namespace UnityEngine
         static readonly System.Random rng = new System.Random();
         public static float value { get { return (float)rng.NextDouble(); } }
         public static float Range(float min, float max) { return min + (max - min) * value; }
-        public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
     }
 }
