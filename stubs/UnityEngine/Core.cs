@@ -221,7 +221,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         internal Transform parentTransform;
-        internal readonly List<Transform> children = new List<Transform>();
+        internal List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;

@@ -178,7 +178,7 @@ namespace UnityEngine
                 if (copy is Behaviour b) { b.awoken = false; b.started = false; }
                 if (copy is Transform t)
                 {
-                    typeof(Transform).GetField("children", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(t, new List<Transform>());
+                    t.children = new List<Transform>();
                     t.parentTransform = null;
                     clone.transform = t;
                     clone.components[0] = t;

@@ -10,14 +10,13 @@ namespace UnityEngine
     {
         public float mass = 1f;
         public Vector3 velocity;
-        public bool useGravity = true, isKinematic;
+        public bool useGravity = true;
         Vector3 force;
 
         public void AddForce(Vector3 f) { force += f; }
 
         internal void Step(float dt)
         {
-            if (isKinematic) return;
             velocity += force * (dt / mass);
             force = Vector3.zero;
             if (useGravity) velocity += new Vector3(0f, -9.81f, 0f) * dt;
