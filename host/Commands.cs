@@ -17,6 +17,7 @@ public static class Commands
         if (a.Count == 0) return;
         try
         {
+            if (a[0] != "wait") Engine.StartNew();    // Start comes before any input or contact; a wait's frames run it after time advances
             switch (a[0] + "/" + (a.Count - 1))
             {
                 case "wait/1":

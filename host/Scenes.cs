@@ -17,10 +17,10 @@ using UnityStandardAssets.SceneUtils;
 
 public static class Scenes
 {
-    public static void Register(string jumpUserId)
+    public static void Register(string jumpUserId, bool demo = false)
     {
         Engine.RegisterScene(0, "Logo", () => Logo(jumpUserId));
-        Engine.RegisterScene(1, "Start Menu", StartMenu);
+        Engine.RegisterScene(1, "Start Menu", () => StartMenu(demo));
         Engine.RegisterScene(2, "Main", MainScene);
     }
 
@@ -100,9 +100,9 @@ public static class Scenes
         return item;
     }
 
-    static void StartMenu()
+    static void StartMenu(bool demo)
     {
-        O("Start Menu Manager").Add<StartMenuManagerBehaviour>();
+        O("Start Menu Manager").Add<StartMenuManagerBehaviour>().isDemoMode = demo;
         O("Localization Manager").Add<LocalizationManager>();
         GameObject music = O("Start Menu Music Emitter");
         Emitter(music, "event:/Music/Start Menu");

@@ -73,10 +73,10 @@ public abstract class GameTest : IDisposable
         Run("music 2999880", "wait 0.02", "click \"Title Card Continue Button\"");
     }
 
-    /// <summary>Shoots an arrow in song 1 or 3 and lets it start.</summary>
+    /// <summary>Shoots an arrow in song 1 or 3.</summary>
     protected static string ShootArrow()
     {
-        Run("call Yi MainCharacterBehaviour Shoot", "wait 0.02");
+        Run("call Yi MainCharacterBehaviour Shoot");
         return "\"Arrow Projectile Song " + GameManagerBehaviour.GetIntForKey("curSongIdx") + "(Clone)\"";
     }
 

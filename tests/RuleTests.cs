@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -49,9 +51,10 @@ public class RuleTests : GameTest
     [Fact]
     public void DemoModeLimitReplacesSavedProgress()
     {
-        Start(1, "maxSongIdx", 7);
-        Get<StartMenuManagerBehaviour>("Start Menu Manager").isDemoMode = true;
-        Run("wait 0.02");
+        PlayerPrefs.SetInt("maxSongIdx", 7);
+        Console.SetIn(new StringReader("wait 3.1"));
+        Program.Main(new[] { "--demo" });
+        Assert.Equal(1, Scene);
         Assert.True(Get<Button>("Song 3 Button").interactable);
         Assert.False(Get<Button>("Song 4 Button").interactable);
         Assert.Equal("", Text("Song 4 Button Label"));
@@ -80,7 +83,7 @@ public class RuleTests : GameTest
         Start(2, "curSongIdx", 3);
         Run("touch " + ShootArrow() + " \"Gong 1\"", "wait 9.8");
         Assert.Equal(1f, Param("toPosterChildVerse1"));
-        Run("touch " + ShootArrow() + " \"Gong 2\"", "wait 0.2");
+        Run("touch " + ShootArrow() + " \"Gong 2\"", "wait 0.25");
         Assert.Equal(0f, Param("toPosterChildVerse2"));
         Run("touch " + ShootArrow() + " \"Gong 2\"");
         Assert.Equal(1f, Param("toPosterChildVerse2"));

@@ -34,7 +34,7 @@ public class SongTests : GameTest
         Start(2, "curSongIdx", 1);
         Canvas pause = Get<Canvas>("Pause Menu Canvas");
         StudioEventEmitter music = Get<StudioEventEmitter>("Music Emitter");
-        Run("key Cancel", "wait 0.1");
+        Run("key Escape", "wait 0.1");
         Assert.True(pause.enabled);
         Assert.Equal(0f, Time.timeScale);
         int before, after;
@@ -64,14 +64,14 @@ public class SongTests : GameTest
         Assert.Equal("Move mouse to\nadjust camera", Text("Yi Overhead Text"));
         Run("axis \"Mouse X\" 1", "wait 0.1", "axis \"Mouse X\" 0");
         Assert.Equal("", Text("Yi Overhead Text"));
-        Run("wait 27.5");
+        Run("wait 27.5", "touch Yi Bow");
         Assert.Equal(Vector3.zero, Scale("Bow"));
         Run("wait 0.3");
         Assert.Equal(0.75f, Scale("Bow").x);
 
         Run("touch Yi Bow", "wait 11.2");
         Assert.Equal("Click mouse to\nfire arrow", Text("Yi Overhead Text"));
-        Run("key Fire1", "wait 0.1");
+        Run("key Mouse0", "wait 0.1");
         Assert.Equal("", Text("Yi Overhead Text"));
 
         Run("mouse 100 100");

@@ -106,7 +106,7 @@ public class SystemTests : GameTest
         ShootArrow();
         Run("wait 4.9");
         Assert.NotNull(GameObject.Find("Arrow Projectile Song 1(Clone)"));
-        Run("wait 0.1");
+        Run("wait 0.15");
         Assert.Null(GameObject.Find("Arrow Projectile Song 1(Clone)"));
     }
 

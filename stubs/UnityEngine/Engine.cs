@@ -203,6 +203,13 @@ namespace UnityEngine
                         if (c is Behaviour b && b.enabled && !b.destroyed) yield return b;
         }
 
+        /// <summary>Runs the Start of every live behaviour that has not started, as Unity does before any input or contact reaches it.</summary>
+        public static void StartNew()
+        {
+            foreach (Behaviour b in Live())
+                if (!b.started) { b.started = true; Send(b, "Start"); }
+        }
+
         /// <summary>Runs one frame that lasts the given unscaled time.</summary>
         public static void Frame(float unscaledDelta)
         {
@@ -210,8 +217,7 @@ namespace UnityEngine
             Input.BeginFrame();
             Time.Advance(unscaledDelta);
 
-            foreach (Behaviour b in Live())
-                if (!b.started) { b.started = true; Send(b, "Start"); }
+            StartNew();
 
             while (fixedTime + FixedStep <= Time.timeAsDouble)
             {
@@ -246,11 +252,12 @@ namespace UnityEngine
             doomed.Clear();
         }
 
-        /// <summary>Brings two colliders into contact, as the physics engine would.</summary>
+        /// <summary>Brings two colliders into contact, as the physics engine would; one whose object is scaled to (0, 0, 0) has no volume and touches nothing.</summary>
         public static void Touch(GameObject a, GameObject b)
         {
             Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
             if (ca == null || cb == null || !ca.enabled || !cb.enabled || Physics.Ignores(ca, cb)) return;
+            if (a.transform.lossyScale == Vector3.zero || b.transform.lossyScale == Vector3.zero) return;
             bool trigger = ca.isTrigger || cb.isTrigger;
             foreach (Component c in a.components.ToArray()) Send(c, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? (object)cb : new Collision(cb));
             foreach (Component c in b.components.ToArray()) Send(c, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? (object)ca : new Collision(ca));

@@ -29,6 +29,10 @@ namespace UnityEngine
     {
         static readonly HashSet<string> pressed = new HashSet<string>(), next = new HashSet<string>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        static readonly Dictionary<string, string[]> buttonKeys = new Dictionary<string, string[]>
+        {
+            { "Cancel", new[] { "Escape" } }, { "Fire1", new[] { "Mouse0", "LeftControl" } }, { "Jump", new[] { "Space" } }
+        };
         public static Vector3 mousePosition;
 
         /// <summary>Presses a key or a button for the next frame.</summary>
@@ -39,8 +43,14 @@ namespace UnityEngine
         internal static void Reset() { pressed.Clear(); next.Clear(); axes.Clear(); mousePosition = Vector3.zero; }
 
         public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key.ToString()); }
-        public static bool GetButtonDown(string buttonName) { return pressed.Contains(buttonName); }
-        public static bool GetButton(string buttonName) { return pressed.Contains(buttonName); }
+        public static bool GetButtonDown(string buttonName) { return GetButton(buttonName); }
+
+        /// <summary>A button is pressed by name or by one of its keys in Unity's default input settings.</summary>
+        public static bool GetButton(string buttonName)
+        {
+            return pressed.Contains(buttonName) || (buttonKeys.TryGetValue(buttonName, out string[] keys) && Array.Exists(keys, pressed.Contains));
+        }
+
         public static bool GetMouseButtonDown(int button) { return pressed.Contains("Mouse" + button); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
     }
