@@ -92,7 +92,7 @@ namespace UnityEngine
 
         public static string Path
         {
-            get { return path ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity-stand-in", "PlayerPrefs.txt"); }
+            get { return path ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "unity-stand-in", "PlayerPrefs.txt"); }
             set { path = value; values = null; }
         }
 
