@@ -48,9 +48,8 @@ public class EntityManagerBehaviour : MonoBehaviour
             x += this.positionOffsetX;
             z += this.positionOffsetZ;
 
-            // Random.value can be exactly 1.0, which would index one past the end of entityTypes;
-            // an empty entityTypes array also throws here.
-            GameObject o = this.entityTypes[Mathf.FloorToInt(Random.value * this.entityTypes.Length)];
+            // An empty entityTypes array throws here.
+            GameObject o = this.entityTypes[Random.Range(0, this.entityTypes.Length)];
             // Every entity spawns at the same height, positionOffsetY, on a flat plane.
             GameObject go = Object.Instantiate(o, new Vector3(x, actualMinY, z), Quaternion.identity);
             go.transform.Rotate(new Vector3(0.0f, Random.value * 360f, 0.0f));

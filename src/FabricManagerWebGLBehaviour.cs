@@ -11,8 +11,8 @@ using UnityEngine.Events;
 public class FabricManagerWebGLBehaviour : MonoBehaviour
 {
     /// <summary>
-    /// Destroys its own GameObject on the first frame, so the Fabric Manager never survives past
-    /// Start in this build.
+    /// Destroys its own GameObject on the first frame unless this is a WebGL build, where the
+    /// Fabric Manager is kept.
     /// </summary>
     private MusicComponent[] musicComponents;
     private RandomComponent[] randomComponents;
@@ -20,8 +20,10 @@ public class FabricManagerWebGLBehaviour : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+#if !UNITY_WEBGL
         Debug.Log("Fabric Manager: not WebGL, destroying self");
         Destroy(gameObject);
+#endif
     }
 
     // Update is called once per frame

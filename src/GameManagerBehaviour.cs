@@ -67,6 +67,9 @@ public class GameManagerBehaviour : MonoBehaviour
 
     private bool winCreditsOccurred;
 
+    private System.Action<Cutscene> handleCutsceneStarted;
+    private System.Action<Cutscene> handleCutsceneStopped;
+
     /// <summary>
     /// Index is the number itself, so each array holds words for 0 through 10; GetTextForInt falls
     /// back to digits for 11 and above.
@@ -152,9 +155,9 @@ public class GameManagerBehaviour : MonoBehaviour
         GameObject yi = GameObject.Find("Yi");
         this.yiControls = yi.GetComponent<ThirdPersonUserControl>();
 
-        // These handlers are added to static events each time Start runs and are never removed, so
-        // they stack up across scene loads.
-        Cutscene.OnCutsceneStarted += (Cutscene obj) =>
+        // These handlers are added to static events each time Start runs; OnDestroy removes them, so
+        // they don't stack up across scene loads.
+        this.handleCutsceneStarted = (Cutscene obj) =>
         {
             this.yiControls.DisableControls();
             Light yiLight = GameObject.Find("Third Person Camera Light").GetComponent<Light>();
@@ -205,12 +208,14 @@ public class GameManagerBehaviour : MonoBehaviour
                 cutsceneRaindropsLight.enabled = true;
             }
         };
+        Cutscene.OnCutsceneStarted += this.handleCutsceneStarted;
 
-        Cutscene.OnCutsceneStopped += (Cutscene obj) =>
+        this.handleCutsceneStopped = (Cutscene obj) =>
         {
             this.yiControls.EnableControls();
             this.DisableCutsceneLights();
         };
+        Cutscene.OnCutsceneStopped += this.handleCutsceneStopped;
 
         // Starts every scene with only the camera light on, the same state a stopped cutscene
         // leaves.
@@ -388,6 +393,12 @@ public class GameManagerBehaviour : MonoBehaviour
                 Debug.Log("Last song; no title card");
             }
         }
+    }
+
+    private void OnDestroy()
+    {
+        Cutscene.OnCutsceneStarted -= this.handleCutsceneStarted;
+        Cutscene.OnCutsceneStopped -= this.handleCutsceneStopped;
     }
 
     private void OnApplicationFocus(bool hasFocus)

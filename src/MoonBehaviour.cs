@@ -11,7 +11,7 @@ public class MoonBehaviour : MonoBehaviour {
 	/// Unused here; the hit delay is the literal in ReceiveHit.
 	/// </summary>
 	private float timeUntilHitHandle = 2.0f;
-	private int health = 1;
+	private int health = 3;
 	private Vector3 initPos;
 	private Rigidbody rb;
 	/// <summary>

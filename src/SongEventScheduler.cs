@@ -229,8 +229,7 @@ public class SongEventScheduler : MonoBehaviour
     yiOverheadDisplayTextContent = String.Empty;
     isCutscenePlaying = false;
 
-    // Static events: the handlers keep this instance referenced and nothing here unsubscribes, so
-    // a reloaded scene adds another pair.
+    // Static events: OnDestroy unsubscribes, so a reloaded scene keeps a single pair.
     Cutscene.OnCutsceneStarted += HandleCutsceneStarted;
     Cutscene.OnCutsceneStopped += HandleCutsceneStopped;
 
@@ -2224,7 +2223,7 @@ public class SongEventScheduler : MonoBehaviour
 
       scoffset = 0;
       triggerTime = 1538887;
-      InstantiateSubtitleTrigger(152, new string[] { "YI / ALL GODS", "羿／众神", "羿／眾神" }, new string[] { "We're not so far away / Fire", "我们距离目标又更接近了／即刻", "我們距離目標又更接近了／即刻" }, triggerTime + 10 + scoffset, triggerTime + 35000 + scoffset, "virgils_chant chorus 2 outro", 1f, 35f);
+      InstantiateSubtitleTrigger(152, new string[] { "YI / ALL GODS", "羿／众神", "羿／眾神" }, new string[] { "We're not so far away / Fire", "我们距离目标又更接近了／即刻", "我們距離目標又更接近了／即刻" }, triggerTime + 1000 + scoffset, triggerTime + 35000 + scoffset, "virgils_chant chorus 2 outro", 1f, 35f);
 
       scoffset = 0;
       InstantiateSubtitleTrigger(153, new string[] { "YI / ALL GODS", "羿／众神", "羿／眾神" }, new string[] { "Not so far away / Away", "更接近了／出发", "更接近了／出發" }, triggerTime + 3000 + scoffset, triggerTime + 35000 + scoffset, "virgils_chant chorus 2 outro", 3f, 35f);
@@ -2366,6 +2365,12 @@ public class SongEventScheduler : MonoBehaviour
   {
     Debug.Log("Stroop");
     isCutscenePlaying = false;
+  }
+
+  void OnDestroy()
+  {
+    Cutscene.OnCutsceneStarted -= HandleCutsceneStarted;
+    Cutscene.OnCutsceneStopped -= HandleCutsceneStopped;
   }
 
   public void DisableYiControls()

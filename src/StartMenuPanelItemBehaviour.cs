@@ -26,7 +26,7 @@ public class StartMenuPanelItemBehaviour : MonoBehaviour {
 		helpPanel = GameObject.Find ("Help Panel");
 
 		// The music emitter only exists in the start menu scene; elsewhere it stays null and the
-		// loading methods that use it will throw.
+		// loading methods skip it.
 		if (SceneManager.GetActiveScene().buildIndex == 1) {
 			musicEmitter = GameObject.Find ("Start Menu Music Emitter").GetComponent<FMODUnity.StudioEventEmitter> ();
 		}
@@ -108,7 +108,9 @@ public class StartMenuPanelItemBehaviour : MonoBehaviour {
 
 	public void PreloadMainScene() {
 		DisplayLoadingScreenPanel ();
-		musicEmitter.SetParameter ("isStartMenuDone", 1.0f);
+		if (musicEmitter != null) {
+			musicEmitter.SetParameter ("isStartMenuDone", 1.0f);
+		}
 	}
 
 	public void LoadMainScene() {
@@ -118,7 +120,9 @@ public class StartMenuPanelItemBehaviour : MonoBehaviour {
 	public void LoadSceneByIndex(int sceneIndex) {
 		DisplayLoadingScreenPanel ();
 
-		musicEmitter.SetParameter ("isStartMenuDone", 1.0f);
+		if (musicEmitter != null) {
+			musicEmitter.SetParameter ("isStartMenuDone", 1.0f);
+		}
 
 		// The one-second wait lets the loading screen show and the music react before the blocking
 		// load.

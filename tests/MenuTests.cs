@@ -82,6 +82,10 @@ public class MenuTests : GameTest
         Assert.Equal(1, Pref("curSongIdx"));
         Assert.Equal(4, Pref("maxSongIdx"));
         Assert.Equal(2, Scene);
+        StartMenuPanelItemBehaviour inGame = Find("Pause Menu Canvas").AddComponent<StartMenuPanelItemBehaviour>();
+        Run("call \"Pause Menu Canvas\" StartMenuPanelItemBehaviour ContinueGame", "wait 1.1");
+        Assert.False(inGame);
+        Assert.Equal(2, Scene);
     }
 
     [Fact]

@@ -117,10 +117,15 @@ public class RuleTests : GameTest
         Start(2, "curSongIdx", 1);
         Get<Rigidbody>("Sphere Moon 1").useGravity = true;
         Run("wait 8");
-        Assert.Equal(22.5f, Find("Sphere Moon 1").transform.position.y, 2);
+        Assert.Equal(90f, Find("Sphere Moon 1").transform.position.y, 2);
         Run("call \"Sphere Moon 1\" MoonBehaviour ReceiveHit", "wait 1.9");
-        Assert.Equal(22.5f, Find("Sphere Moon 1").transform.position.y, 2);
+        Assert.Equal(90f, Find("Sphere Moon 1").transform.position.y, 2);
         Run("wait 4");
+        Assert.Equal(60f, Find("Sphere Moon 1").transform.position.y, 2);
+        Run("call \"Sphere Moon 1\" MoonBehaviour ReceiveHit", "wait 6");
+        Assert.Equal(22.5f, Find("Sphere Moon 1").transform.position.y, 2);
+        Assert.True(Get<SphereCollider>("Sphere Moon 1").enabled);
+        Run("call \"Sphere Moon 1\" MoonBehaviour ReceiveHit", "wait 6");
         Assert.Equal(0f, Find("Sphere Moon 1").transform.position.y, 2);
         Assert.False(Get<SphereCollider>("Sphere Moon 1").enabled);
     }

@@ -76,16 +76,18 @@ public class SongTests : GameTest
 
         Run("mouse 100 100");
         for (int i = 1; i <= 7; i++)
-        {
-            Vector3 moon = Position("Sphere Moon " + i);
-            Run(string.Format("look \"Main Camera\" {0} {1} {2}", moon.x, moon.y, moon.z), "call Yi MainCharacterBehaviour DrawArrow", "wait 2.1");
-            Assert.True(Position("Sphere Moon " + i).y < moon.y);
-            if (i == 1)
+            for (int hit = 1; hit <= 3; hit++)
             {
-                Assert.Equal("One moon down", Text("Moon Counter Text"));
-                Assert.True(Emitter("Yi", "MoonHit").IsPlaying());
+                Vector3 moon = Position("Sphere Moon " + i);
+                Run(string.Format("look \"Main Camera\" {0} {1} {2}", moon.x, moon.y, moon.z), "call Yi MainCharacterBehaviour DrawArrow", "wait 2.1");
+                Assert.True(Position("Sphere Moon " + i).y < moon.y);
+                Assert.Equal(hit == 3, !Get<SphereCollider>("Sphere Moon " + i).enabled);
+                if (i == 1 && hit == 3)
+                {
+                    Assert.Equal("One moon down", Text("Moon Counter Text"));
+                    Assert.True(Emitter("Yi", "MoonHit").IsPlaying());
+                }
             }
-        }
         Assert.Equal("Seven moons down", Text("Moon Counter Text"));
         Run("wait 14.8");
         Assert.Equal(1, Pref("curSongIdx"));

@@ -1,5 +1,7 @@
+using System.Reflection;
 using System.Text.RegularExpressions;
 using RogoDigital.Lipsync;
+using Slate;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.Cameras;
@@ -164,6 +166,10 @@ public class SystemTests : GameTest
         Assert.True(yi.controlsEnabled);
         Assert.True(Get<Light>("Third Person Camera Light").enabled);
         Assert.False(Get<Light>("Cutscene - Raindrops Verse 2 - Light").enabled);
+        Run("click \"Exit Button\"", "wait 0.1", "click \"Continue Button\"", "wait 1.1");
+        Assert.Equal(2, Scene);
+        System.Delegate started = (System.Delegate)typeof(Cutscene).GetField("OnCutsceneStarted", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        Assert.Equal(2, started.GetInvocationList().Length);
     }
 
     [Fact]

@@ -128,5 +128,6 @@ namespace UnityEngine
         static readonly System.Random rng = new System.Random();
         public static float value { get { return (float)rng.NextDouble(); } }
         public static float Range(float min, float max) { return min + (max - min) * value; }
+        public static int Range(int min, int max) { return rng.Next(min, max); }
     }
 }
