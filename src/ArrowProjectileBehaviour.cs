@@ -67,21 +67,21 @@ public class ArrowProjectileBehaviour : MonoBehaviour {
 
     void DisableBarriers()
     {
-        BoxCollider[] bBarrier = GetComponents<BoxCollider>();
-        for (int k = 0; k < bBarrier.Length; k++)
-            bBarrier[k].enabled = false;
+        BoxCollider[] boxColliders = GetComponents<BoxCollider>();
+        for (int k = 0; k < boxColliders.Length; k++)
+            boxColliders[k].enabled = false;
     }
 
     void EnableBarriers()
     {
-        BoxCollider[] bBarrier = GetComponents<BoxCollider>();
-        for (int k = 0; k < bBarrier.Length; k++)
-            bBarrier[k].enabled = true;
+        BoxCollider[] boxColliders = GetComponents<BoxCollider>();
+        for (int k = 0; k < boxColliders.Length; k++)
+            boxColliders[k].enabled = true;
     }
 
     void IgnoreCollisionsForBarriers(string name)
     {
-        Collider[] bArrow = GetComponents<Collider>();
+        Collider[] arrowColliders = GetComponents<Collider>();
         // Every child with a collider is ignored by every collider on the arrow.
         var barrierTransforms = GameObject.Find(name).GetComponentsInChildren<Transform>();
         Debug.Log(barrierTransforms.Length + " transforms for " + name);
@@ -91,9 +91,9 @@ public class ArrowProjectileBehaviour : MonoBehaviour {
             Collider otherCollider = trans.GetComponent<Collider>();
             if (otherCollider != null)
             {
-                for (int i = 0; i < bArrow.Length; i++)
+                for (int i = 0; i < arrowColliders.Length; i++)
                 {
-                    Collider myCollider = bArrow[i];
+                    Collider myCollider = arrowColliders[i];
                     Physics.IgnoreCollision(otherCollider, myCollider);
                 }
             }
@@ -102,11 +102,11 @@ public class ArrowProjectileBehaviour : MonoBehaviour {
 
     void PlayFXArrowHit()
     {
-        float v1 = 0.0f, v2 = 0.0f;
+        float value, finalValue;
 
         // songNum is read only for the log line.
-        fxArrowHitEmitter.GetParameterValue("songNum", out v1, out v2);
-        Debug.Log("Playing arrow fx (songNum=" + v1 + "/" + v2 + ")");
+        fxArrowHitEmitter.GetParameterValue("songNum", out value, out finalValue);
+        Debug.Log("Playing arrow fx (songNum=" + value + "/" + finalValue + ")");
 
         // Rewinds so that a repeated hit plays the sound from the start.
         fxArrowHitEmitter.SetTimelinePosition(0);

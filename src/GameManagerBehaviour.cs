@@ -118,7 +118,7 @@ public class GameManagerBehaviour : MonoBehaviour
         int languageDropdownValue = System.Array.IndexOf(LanguageDropdownBehaviour.languageDropdownChoiceToLanguage, language);
         GameObject.Find("Language Dropdown").GetComponent<Dropdown>().value = languageDropdownValue;
 
-        // Set up the creddits text.
+        // Set up the credits text.
         RectTransform rectTransform = GameObject.Find("Credits Text").GetComponent<RectTransform>();
         // English credits need a different vertical extent from the other languages, so the
         // offsets are picked by language.
@@ -165,47 +165,47 @@ public class GameManagerBehaviour : MonoBehaviour
 
             if (obj.name == "Cutscene - Raindrops Verse 1" || obj.name == "Cutscene - Raindrops Bridge 1")
             {
-                GameObject cutsceneRaindropsLightObject = GameObject.Find("Cutscene - Raindrops Verse 1 - Light");
-                Light cutsceneRaindropsLight = cutsceneRaindropsLightObject.GetComponent<Light>();
-                cutsceneRaindropsLight.enabled = true;
+                GameObject cutsceneLightObject = GameObject.Find("Cutscene - Raindrops Verse 1 - Light");
+                Light cutsceneLight = cutsceneLightObject.GetComponent<Light>();
+                cutsceneLight.enabled = true;
             }
             // This is a separate if, not an else if, so a Verse 1 or Bridge 1 cutscene still falls
             // through the later checks.
             if (obj.name == "Cutscene - Raindrops Verse 2" || obj.name == "Cutscene - Raindrops Bridge 2")
             {
-                GameObject cutsceneRaindropsLightObject = GameObject.Find("Cutscene - Raindrops Verse 2 - Light");
-                Light cutsceneRaindropsLight = cutsceneRaindropsLightObject.GetComponent<Light>();
-                cutsceneRaindropsLight.enabled = true;
+                GameObject cutsceneLightObject = GameObject.Find("Cutscene - Raindrops Verse 2 - Light");
+                Light cutsceneLight = cutsceneLightObject.GetComponent<Light>();
+                cutsceneLight.enabled = true;
             }
             else if (obj.name == "Cutscene - Raindrops Verse 3")
             {
-                GameObject cutsceneRaindropsLightObject = GameObject.Find("Cutscene - Raindrops Verse 3 - Light");
-                Light cutsceneRaindropsLight = cutsceneRaindropsLightObject.GetComponent<Light>();
-                cutsceneRaindropsLight.enabled = true;
+                GameObject cutsceneLightObject = GameObject.Find("Cutscene - Raindrops Verse 3 - Light");
+                Light cutsceneLight = cutsceneLightObject.GetComponent<Light>();
+                cutsceneLight.enabled = true;
             }
             else if (obj.name == "Cutscene - Orange Grey Skies Verse 3")
             {
-                GameObject cutsceneRaindropsLightObject = GameObject.Find("Cutscene - Orange Grey Skies Verse 3 - Light");
-                Light cutsceneRaindropsLight = cutsceneRaindropsLightObject.GetComponent<Light>();
-                cutsceneRaindropsLight.enabled = true;
+                GameObject cutsceneLightObject = GameObject.Find("Cutscene - Orange Grey Skies Verse 3 - Light");
+                Light cutsceneLight = cutsceneLightObject.GetComponent<Light>();
+                cutsceneLight.enabled = true;
             }
             else if (obj.name.Contains("Cutscene - Poster Child"))
             {
-                GameObject cutsceneRaindropsLightObject = GameObject.Find("Cutscene - Poster Child - Light");
-                Light cutsceneRaindropsLight = cutsceneRaindropsLightObject.GetComponent<Light>();
-                cutsceneRaindropsLight.enabled = true;
+                GameObject cutsceneLightObject = GameObject.Find("Cutscene - Poster Child - Light");
+                Light cutsceneLight = cutsceneLightObject.GetComponent<Light>();
+                cutsceneLight.enabled = true;
             }
             else if (obj.name == "Cutscene - Interlude")
             {
-                GameObject cutsceneRaindropsLightObject = GameObject.Find("Cutscene - Interlude - Light");
-                Light cutsceneRaindropsLight = cutsceneRaindropsLightObject.GetComponent<Light>();
-                cutsceneRaindropsLight.enabled = true;
+                GameObject cutsceneLightObject = GameObject.Find("Cutscene - Interlude - Light");
+                Light cutsceneLight = cutsceneLightObject.GetComponent<Light>();
+                cutsceneLight.enabled = true;
             }
             else if (obj.name.Contains("Cutscene - Virgil's Chant"))
             {
-                GameObject cutsceneRaindropsLightObject = GameObject.Find("Cutscene - Virgil's Chant - Light");
-                Light cutsceneRaindropsLight = cutsceneRaindropsLightObject.GetComponent<Light>();
-                cutsceneRaindropsLight.enabled = true;
+                GameObject cutsceneLightObject = GameObject.Find("Cutscene - Virgil's Chant - Light");
+                Light cutsceneLight = cutsceneLightObject.GetComponent<Light>();
+                cutsceneLight.enabled = true;
             }
         };
         Cutscene.OnCutsceneStarted += this.handleCutsceneStarted;

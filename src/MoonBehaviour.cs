@@ -33,19 +33,19 @@ public class MoonBehaviour : MonoBehaviour {
 
 		// Floor heights scale the start height, e.g. starting at 90 the floor is 60 at health 2,
 		// 22.5 at health 1 and 0 when dead.
-		float minScaleY = initPos.y;
+		float minY = initPos.y;
 		if (health == 3) {
-			minScaleY = initPos.y;
+			minY = initPos.y;
 		} else if (health == 2) {
-			minScaleY = initPos.y * 2.0f / 3.0f;
+			minY = initPos.y * 2.0f / 3.0f;
 		} else if (health == 1) {
-			minScaleY = initPos.y * 1.0f / 4.0f;
+			minY = initPos.y * 1.0f / 4.0f;
 		} else if (health <= 0) {
-			minScaleY = 0.0f;
+			minY = 0.0f;
 		}
 
 		if (rb != null) {
-			if (transform.position.y > minScaleY) {
+			if (transform.position.y > minY) {
 				// Sideways motion is always removed; only capped vertical motion is kept.
 				rb.velocity = new Vector3(0, Mathf.Max(rb.velocity.y, rbVelMin), 0);
 				if (rb.velocity.y < 0.0f) {
@@ -58,7 +58,7 @@ public class MoonBehaviour : MonoBehaviour {
 
 		// X and Z stay pinned to the start position and the moon never sits below its current
 		// floor.
-		transform.position = new Vector3(initPos.x, Mathf.Max(transform.position.y, minScaleY), initPos.z);
+		transform.position = new Vector3(initPos.x, Mathf.Max(transform.position.y, minY), initPos.z);
 	}
 
 	private void HandleHit() {

@@ -1590,15 +1590,15 @@ public class SongEventScheduler : MonoBehaviour
     vessel.transform.position = new Vector3(0f, 34f, 0f);
     GameObject.Find("Mountain Ramps").transform.localScale = new Vector3(1f, 1f, 1f);
     GameObject.Find("Mountain Half Barriers").transform.localScale = new Vector3(0f, 0f, 0f);
-    float vec3h = 10f;
-    yi.transform.position = new Vector3(-1.0f, vec3h, 50f);
-    villagerQing.transform.position = new Vector3(3.0f, vec3h, 50f);
-    villagerWen.transform.position = new Vector3(1.0f, vec3h, 50f);
-    villagerZhi.transform.position = new Vector3(-3.0f, vec3h, 50f);
-    yi.transform.LookAt(new Vector3(0f, vec3h, 0f));
-    villagerQing.transform.LookAt(new Vector3(0f, vec3h, 0f));
-    villagerWen.transform.LookAt(new Vector3(0f, vec3h, 0f));
-    villagerZhi.transform.LookAt(new Vector3(0f, vec3h, 0f));
+    float height = 10f;
+    yi.transform.position = new Vector3(-1.0f, height, 50f);
+    villagerQing.transform.position = new Vector3(3.0f, height, 50f);
+    villagerWen.transform.position = new Vector3(1.0f, height, 50f);
+    villagerZhi.transform.position = new Vector3(-3.0f, height, 50f);
+    yi.transform.LookAt(new Vector3(0f, height, 0f));
+    villagerQing.transform.LookAt(new Vector3(0f, height, 0f));
+    villagerWen.transform.LookAt(new Vector3(0f, height, 0f));
+    villagerZhi.transform.LookAt(new Vector3(0f, height, 0f));
     shouldMakeYiRun = false;
     yiUserControl.DisableJumping();
     // Yi gets the same physics material as Qing.
@@ -2418,11 +2418,11 @@ public class SongEventScheduler : MonoBehaviour
       GameObject.Find("Mountain Half Barriers").transform.localScale = new Vector3(0f, 0f, 0f);
 
       // update bow visuals
-      float vec3h = 5;
-      float vec3v = 500f;
+      float bowScale = 5;
+      float bowStringScale = 500f;
       // The string is scaled 100 times larger than the bow itself.
-      bowArmed.GetComponent<Transform>().localScale = new Vector3(1f, 1f, 1f) * vec3h;
-      bowArmedString.GetComponent<Transform>().localScale = new Vector3(1f, 1f, 1f) * vec3v;
+      bowArmed.GetComponent<Transform>().localScale = new Vector3(1f, 1f, 1f) * bowScale;
+      bowArmedString.GetComponent<Transform>().localScale = new Vector3(1f, 1f, 1f) * bowStringScale;
 
       Debug.Log("Bow has been picked up");
     }
@@ -2453,10 +2453,10 @@ public class SongEventScheduler : MonoBehaviour
       musicEmitter.SetParameter("toRaindropsBridge2", 1f); // post-bridge 2 section 1
 
       // update bow visuals
-      float vec3h = 5;
-      float vec3v = 500f;
-      bowArmed.GetComponent<Transform>().localScale = new Vector3(1f, 1f, 1f) * vec3h;
-      bowArmedString.GetComponent<Transform>().localScale = new Vector3(1f, 1f, 1f) * vec3v;
+      float bowScale = 5;
+      float bowStringScale = 500f;
+      bowArmed.GetComponent<Transform>().localScale = new Vector3(1f, 1f, 1f) * bowScale;
+      bowArmedString.GetComponent<Transform>().localScale = new Vector3(1f, 1f, 1f) * bowStringScale;
 
       Debug.Log("Bow has been picked up (silently)");
     }
