@@ -103,7 +103,7 @@ public class ArchwayTeleporterBehaviour : MonoBehaviour
         float otherPosZ = transform.position.z - otherPosZOffset;
         other.transform.position = new Vector3(transform.position.x, transform.position.y + 2, otherPosZ);
 
-        archway.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        archway.transform.position = transform.position;
         archway.transform.eulerAngles = new Vector3(archway.transform.eulerAngles.x, archway.transform.eulerAngles.y, 0);
 
         nullBarrier.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + nullBarrierPosZOffset);

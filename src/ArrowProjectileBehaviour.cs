@@ -20,7 +20,6 @@ public class ArrowProjectileBehaviour : MonoBehaviour {
     // Update is called once per frame
     void Update ()
     {
-        int curSongIdx = GameManagerBehaviour.GetIntForKey("curSongIdx", 1);
 	}
 
     void OnCollisionEnter(Collision collision)

@@ -455,8 +455,7 @@ public class GameManagerBehaviour : MonoBehaviour
         for (int i = 0; i < this.musicEmitter.Params.Length; i++)
         {
             string paramName = this.musicEmitter.Params[i].Name;
-            float paramVal = 0.0f;
-            float paramValF = 0.0f;
+            float paramVal, paramValF;
             this.musicEmitter.GetParameterValue(paramName, out paramVal, out paramValF);
             Debug.Log(i + ": " + paramName + "=" + paramVal);
         }
@@ -573,10 +572,7 @@ public class GameManagerBehaviour : MonoBehaviour
 
     public static int GetIntForKey(string key, int defaultValue = 0)
     {
-        int result = defaultValue;
-
-        result = PlayerPrefs.GetInt(key, defaultValue);
-        return result;
+        return PlayerPrefs.GetInt(key, defaultValue);
     }
 
     public static void SetIntForKey(string key, int value)
@@ -632,7 +628,7 @@ public class GameManagerBehaviour : MonoBehaviour
         string textForInt = i.ToString();
 
         // Negative i passes the length check and makes the index throw.
-        string[] words = (string[])TextForInts[lang];
+        string[] words = TextForInts[lang];
         if (i >= words.Length)
         {
             return textForInt;

@@ -40,8 +40,7 @@ public class LogoBehaviour : MonoBehaviour
 
     void JumpLoginToPlayFab()
     {
-        string jumpPlayId = jumpPlugin.userId;
-        jumpPlugin.GetComponent<PlayFabManager>().LoginToPlayFab(jumpPlayId);        
+        jumpPlugin.GetComponent<PlayFabManager>().LoginToPlayFab(jumpPlugin.userId);
         Debug.Log("userId: " + jumpPlugin.userId);
     }
 

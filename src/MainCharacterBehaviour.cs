@@ -92,19 +92,19 @@ public class MainCharacterBehaviour : MonoBehaviour {
 			// picked up without restarting the emitters.
 			int curSongIdx = GameManagerBehaviour.GetIntForKey ("curSongIdx", 1);
 			if (fxWalkingEmitter != null) {
-				fxWalkingEmitter.SetParameter ("songNum", (float)curSongIdx);
+				fxWalkingEmitter.SetParameter ("songNum", curSongIdx);
 			}
 			if (fxJumpingEmitter != null) {
-				fxJumpingEmitter.SetParameter ("songNum", (float)curSongIdx);
+				fxJumpingEmitter.SetParameter ("songNum", curSongIdx);
 			}
 			if (fxArrowDrawEmitter != null) {
-				fxArrowDrawEmitter.SetParameter ("songNum", (float)curSongIdx);
+				fxArrowDrawEmitter.SetParameter ("songNum", curSongIdx);
 			}
 			if (fxArrowShootEmitter != null) {
-				fxArrowShootEmitter.SetParameter ("songNum", (float)curSongIdx);
+				fxArrowShootEmitter.SetParameter ("songNum", curSongIdx);
 			}
 			if (fxPickUpEmitter != null) {
-				fxPickUpEmitter.SetParameter ("songNum", (float)curSongIdx);
+				fxPickUpEmitter.SetParameter ("songNum", curSongIdx);
 			}
 		}
 	}

@@ -21,7 +21,7 @@ public class MoonBehaviour : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		initPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		initPos = transform.position;
 		rb = GetComponent<Rigidbody> ();
 	}
 	

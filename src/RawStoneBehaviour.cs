@@ -34,11 +34,8 @@ public class RawStoneBehaviour : MonoBehaviour
             return;
         }
 
-        string issuer = collision.collider.name;
-        bool cond1 = songEventScheduler.CanHandleRawStoneContact();
-        bool cond2 = issuer.Contains("Yi");
         // Only the named player counts, and only while the scheduler accepts stone contacts.
-        if (cond1 && cond2)
+        if (songEventScheduler.CanHandleRawStoneContact() && collision.collider.name.Contains("Yi"))
         {
             Debug.Log("And another one!!");
             yiUserControl.SetPickUp(true);

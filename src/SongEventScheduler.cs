@@ -862,8 +862,7 @@ public class SongEventScheduler : MonoBehaviour
     // Steam integration - trigger final achievement
     if (GameManagerBehaviour.steamIntegration != null && GameManagerBehaviour.steamIntegration.doSteamIntegration)
     {
-      string achievementName = string.Format("ACH_SONG_7");
-      GameManagerBehaviour.steamIntegration.TriggerAchievement(achievementName);
+      GameManagerBehaviour.steamIntegration.TriggerAchievement("ACH_SONG_7");
     }
 
     FabricEventSetSwitch("Song7", "credits-1");
@@ -1908,22 +1907,22 @@ public class SongEventScheduler : MonoBehaviour
       endTime = 102000;
       // The Fabric end is the section length: (102000 - 70000) / 1000 = 32 s. Later lines in this
       // chorus reuse triggerTime and endTime for the same value.
-      InstantiateSubtitleTrigger(14, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Fire away", "发射", "發射" }, triggerTime + scoffset, endTime + scoffset, "raindrops chorus 1", 0f, (float)(endTime - triggerTime) / 1000f);
+      InstantiateSubtitleTrigger(14, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Fire away", "发射", "發射" }, triggerTime + scoffset, endTime + scoffset, "raindrops chorus 1", 0f, (endTime - triggerTime) / 1000f);
 
       scoffset = 0;
-      InstantiateSubtitleTrigger(15, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Can't give into love", "不可心软", "不可心軟" }, 77000 + scoffset, 102000 + scoffset, "raindrops chorus 1", 7f, (float)(endTime - triggerTime) / 1000f);
+      InstantiateSubtitleTrigger(15, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Can't give into love", "不可心软", "不可心軟" }, 77000 + scoffset, 102000 + scoffset, "raindrops chorus 1", 7f, (endTime - triggerTime) / 1000f);
 
       scoffset = 0;
-      InstantiateSubtitleTrigger(16, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Into love", "心软", "心軟" }, 82000 + scoffset, 102000 + scoffset, "raindrops chorus 1", 12f, (float)(endTime - triggerTime) / 1000f);
+      InstantiateSubtitleTrigger(16, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Into love", "心软", "心軟" }, 82000 + scoffset, 102000 + scoffset, "raindrops chorus 1", 12f, (endTime - triggerTime) / 1000f);
 
       scoffset = 0;
-      InstantiateSubtitleTrigger(17, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Fire away", "发射", "發射" }, 86000 + scoffset, 102000 + scoffset, "raindrops chorus 1", 16f, (float)(endTime - triggerTime) / 1000f);
+      InstantiateSubtitleTrigger(17, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Fire away", "发射", "發射" }, 86000 + scoffset, 102000 + scoffset, "raindrops chorus 1", 16f, (endTime - triggerTime) / 1000f);
 
       scoffset = 0;
-      InstantiateSubtitleTrigger(18, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Can't give into love", "不可心软", "不可心軟" }, 93000 + scoffset, 102000 + scoffset, "raindrops chorus 1", 23f, (float)(endTime - triggerTime) / 1000f);
+      InstantiateSubtitleTrigger(18, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Can't give into love", "不可心软", "不可心軟" }, 93000 + scoffset, 102000 + scoffset, "raindrops chorus 1", 23f, (endTime - triggerTime) / 1000f);
 
       scoffset = 0;
-      InstantiateSubtitleTrigger(19, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Into love", "心软", "心軟" }, 98000 + scoffset, 102000 + scoffset, "raindrops chorus 1", 28f, (float)(endTime - triggerTime) / 1000f);
+      InstantiateSubtitleTrigger(19, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Into love", "心软", "心軟" }, 98000 + scoffset, 102000 + scoffset, "raindrops chorus 1", 28f, (endTime - triggerTime) / 1000f);
 
       scoffset = 0;
       // triggerTime is reassigned here, but endTime is not; lines 20 to 23 pass literal end
@@ -1943,22 +1942,22 @@ public class SongEventScheduler : MonoBehaviour
       scoffset = 0;
       triggerTime = 130000;
       endTime = 162000;
-      InstantiateSubtitleTrigger(24, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Fire away", "发射", "發射" }, triggerTime + scoffset, endTime + scoffset, "raindrops chorus 2", 0f, (float)(endTime - triggerTime) / 1000f);
+      InstantiateSubtitleTrigger(24, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Fire away", "发射", "發射" }, triggerTime + scoffset, endTime + scoffset, "raindrops chorus 2", 0f, (endTime - triggerTime) / 1000f);
 
       scoffset = 0;
-      InstantiateSubtitleTrigger(25, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Can't give into love", "不可心软", "不可心軟" }, triggerTime + 7000 + scoffset, triggerTime + 32000 + scoffset, "raindrops chorus 2", 7f, (float)(endTime - triggerTime) / 1000f);
+      InstantiateSubtitleTrigger(25, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Can't give into love", "不可心软", "不可心軟" }, triggerTime + 7000 + scoffset, triggerTime + 32000 + scoffset, "raindrops chorus 2", 7f, (endTime - triggerTime) / 1000f);
 
       scoffset = 0;
-      InstantiateSubtitleTrigger(26, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Into love", "心软", "心軟" }, triggerTime + 12000 + scoffset, triggerTime + 32000 + scoffset, "raindrops chorus 2", 12f, (float)(endTime - triggerTime) / 1000f);
+      InstantiateSubtitleTrigger(26, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Into love", "心软", "心軟" }, triggerTime + 12000 + scoffset, triggerTime + 32000 + scoffset, "raindrops chorus 2", 12f, (endTime - triggerTime) / 1000f);
 
       scoffset = 0;
-      InstantiateSubtitleTrigger(27, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Fire away", "发射", "發射" }, triggerTime + 16000 + scoffset, triggerTime + 32000 + scoffset, "raindrops chorus 2", 16f, (float)(endTime - triggerTime) / 1000f);
+      InstantiateSubtitleTrigger(27, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Fire away", "发射", "發射" }, triggerTime + 16000 + scoffset, triggerTime + 32000 + scoffset, "raindrops chorus 2", 16f, (endTime - triggerTime) / 1000f);
 
       scoffset = 0;
-      InstantiateSubtitleTrigger(28, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Can't give into love", "不可心软", "不可心軟" }, triggerTime + 23000 + scoffset, triggerTime + 32000 + scoffset, "raindrops chorus 2", 23f, (float)(endTime - triggerTime) / 1000f);
+      InstantiateSubtitleTrigger(28, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Can't give into love", "不可心软", "不可心軟" }, triggerTime + 23000 + scoffset, triggerTime + 32000 + scoffset, "raindrops chorus 2", 23f, (endTime - triggerTime) / 1000f);
 
       scoffset = 0;
-      InstantiateSubtitleTrigger(29, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Into love", "心软", "心軟" }, triggerTime + 28000 + scoffset, triggerTime + 32000 + scoffset, "raindrops chorus 2", 28f, (float)(endTime - triggerTime) / 1000f);
+      InstantiateSubtitleTrigger(29, new string[] { "YI, GODS", "羿，众神", "羿，眾神" }, new string[] { "Into love", "心软", "心軟" }, triggerTime + 28000 + scoffset, triggerTime + 32000 + scoffset, "raindrops chorus 2", 28f, (endTime - triggerTime) / 1000f);
 
       scoffset = 0;
       triggerTime = 197000;
