@@ -319,7 +319,7 @@ public class GameManagerBehaviour : MonoBehaviour
                 }
 
                 // The last song has no title card.
-                if (curSongIdx == 7)
+                if (curSongIdx == (int)SongEventScheduler.Songs.kOrangeGreySkiesChurchReprise)
                 {
                     this.titleCardText.enabled = false;
                     this.titleCardTitle.enabled = false;
@@ -384,7 +384,7 @@ public class GameManagerBehaviour : MonoBehaviour
         } 
         else
         {
-            if (curSongIdx < 7)
+            if (curSongIdx < (int)SongEventScheduler.Songs.kOrangeGreySkiesChurchReprise)
             {
                 this.titleCardCanvas.enabled = true;
                 Debug.Log("SHOWING TITLE CARD");
@@ -547,7 +547,7 @@ public class GameManagerBehaviour : MonoBehaviour
 
         int curSongIdx = GameManagerBehaviour.GetIntForKey("curSongIdx", 1);
         // Song 4 needs controls enabled here.
-        if (curSongIdx == 4)
+        if (curSongIdx == (int)SongEventScheduler.Songs.kPosterChildInterlude)
         {
             this.songEventScheduler.EnableYiControls();
         }

@@ -115,7 +115,7 @@ public class MainCharacterBehaviour : MonoBehaviour {
 
 		// Song 1
 		int curSongIdx = GameManagerBehaviour.GetIntForKey ("curSongIdx", 1);
-		if (curSongIdx == 1 && name == "Bow") {
+		if (curSongIdx == (int)SongEventScheduler.Songs.kRaindrops && name == "Bow") {
 			songEventScheduler.HandleBowPickup ();
 		}
 	}
@@ -194,7 +194,7 @@ public class MainCharacterBehaviour : MonoBehaviour {
 	public void PickUp()
 	{
 		int curSongIdx = GameManagerBehaviour.GetIntForKey ("curSongIdx", 1);
-		if (curSongIdx == 1) {
+		if (curSongIdx == (int)SongEventScheduler.Songs.kRaindrops) {
 			PlayFXPickUp ();
 		}
 	}
@@ -206,7 +206,7 @@ public class MainCharacterBehaviour : MonoBehaviour {
 	{
 		int curSongIdx = GameManagerBehaviour.GetIntForKey ("curSongIdx", 1);
 		// Song 2 has no bow, so both the draw and shoot events do nothing there.
-		if (curSongIdx == 2) {
+		if (curSongIdx == (int)SongEventScheduler.Songs.kOrangeGreySkies) {
 			return;
 		}
 
@@ -273,7 +273,7 @@ public class MainCharacterBehaviour : MonoBehaviour {
 	public void Shoot()
 	{
 		int curSongIdx = GameManagerBehaviour.GetIntForKey ("curSongIdx", 1);
-		if (curSongIdx == 2) {
+		if (curSongIdx == (int)SongEventScheduler.Songs.kOrangeGreySkies) {
 			return;
 		}
 
@@ -286,11 +286,11 @@ public class MainCharacterBehaviour : MonoBehaviour {
 		Quaternion arrowRotation = Quaternion.LookRotation (transform.position + transform.forward * 20.0f, Vector3.up);
 
 		GameObject arrow = null;
-		if (curSongIdx == 1) {
+		if (curSongIdx == (int)SongEventScheduler.Songs.kRaindrops) {
 			// Any song other than 1 or 3 spawns no arrow, though the shoot animation and sound
 			// still play.
 			arrow = Instantiate(arrowPrefabSong1, arrowPosition, transform.rotation);
-		} else if (curSongIdx == 3) {
+		} else if (curSongIdx == (int)SongEventScheduler.Songs.kPosterChild) {
 			arrow = Instantiate(arrowPrefabSong3, arrowPosition, transform.rotation);
 		}
 
@@ -317,7 +317,7 @@ public class MainCharacterBehaviour : MonoBehaviour {
 			lookPoint.y = transform.position.y;
 
 			// When shooting the "zero" statue, make him look at the moon above
-			if (curSongIdx == 3) {
+			if (curSongIdx == (int)SongEventScheduler.Songs.kPosterChild) {
 				lookPoint.z = 1000.0f;
 			}
 

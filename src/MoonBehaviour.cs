@@ -7,9 +7,6 @@ using UnityEngine;
 public class MoonBehaviour : MonoBehaviour {
 	private bool hasBeenHit;
 	private float timeSinceLastHit;
-	/// <summary>
-	/// Unused here; the hit delay is the literal in ReceiveHit.
-	/// </summary>
 	private float timeUntilHitHandle = 2.0f;
 	private int health = 3;
 	private Vector3 initPos;
@@ -101,7 +98,7 @@ public class MoonBehaviour : MonoBehaviour {
 
 	public void ReceiveHit() {
 		// The hit takes effect two seconds later, in the next Update after the flag is set.
-		Invoke ("SetHasBeenHitTrue", 2.0f);
+		Invoke ("SetHasBeenHitTrue", timeUntilHitHandle);
 	}
 
 	public void SetFallen() {

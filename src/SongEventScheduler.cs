@@ -249,7 +249,7 @@ public class SongEventScheduler : MonoBehaviour
     // Testing mode jumps straight to the final song and, further below, to the credits.
     if (testingMode)
     {
-      GameManagerBehaviour.SetIntForKey("curSongIdx", 7);
+      GameManagerBehaviour.SetIntForKey("curSongIdx", (int)Songs.kOrangeGreySkiesChurchReprise);
       Debug.Log("SongEventScheduler.Start(): TESTING MODE, certain values overridden");
     }
 
@@ -1738,10 +1738,9 @@ public class SongEventScheduler : MonoBehaviour
       return;
     }
 
-    // Index 7 matches Songs.kOrangeGreySkiesChurchReprise.
-    if (GameManagerBehaviour.GetIntForKey("curSongIdx") != 7)
+    if (GameManagerBehaviour.GetIntForKey("curSongIdx") != (int)Songs.kOrangeGreySkiesChurchReprise)
     {
-      GameManagerBehaviour.SetIntForKey("curSongIdx", 7);
+      GameManagerBehaviour.SetIntForKey("curSongIdx", (int)Songs.kOrangeGreySkiesChurchReprise);
     }
     musicEmitter.SetParameter("toOrangeGreySkiesChurchReprise", 1f);
     isPlayingPrelude = false;

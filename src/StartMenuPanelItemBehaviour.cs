@@ -102,7 +102,7 @@ public class StartMenuPanelItemBehaviour : MonoBehaviour {
 	}
 
 	public void NewGame() {
-		GameManagerBehaviour.SetIntForKey("curSongIdx", 1);
+		GameManagerBehaviour.SetIntForKey("curSongIdx", (int)SongEventScheduler.Songs.kRaindrops);
 		ContinueGame ();
 	}
 
