@@ -10,13 +10,13 @@ using UnityEngine.Events;
 /// </summary>
 public class FabricManagerWebGLBehaviour : MonoBehaviour
 {
+    private MusicComponent[] musicComponents;
+    private RandomComponent[] randomComponents;
+
     /// <summary>
     /// Destroys its own GameObject on the first frame unless this is a WebGL build, where the
     /// Fabric Manager is kept.
     /// </summary>
-    private MusicComponent[] musicComponents;
-    private RandomComponent[] randomComponents;
-
     // Use this for initialization
     void Start()
     {

@@ -2355,7 +2355,7 @@ public class SongEventScheduler : MonoBehaviour
   /// </summary>
   void HandleCutsceneStarted(object sender)
   {
-    Debug.Log("HandleCsceneSared");
+    Debug.Log("HandleCutsceneStarted");
     isCutscenePlaying = true;
   }
 
